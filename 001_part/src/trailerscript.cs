@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class trailerscript : MonoBehaviour
+{
+    public AudioClip breaksoud;
+    public AudioClip diconnectbodysounds;
+    public ConfigurableJoint myJoint;
+
+    public virtual void Start()
+    {
+        myJoint = (ConfigurableJoint)GetComponent("ConfigurableJoint");
+        // -1 is SleepTimeout.NeverSleep. This setting is global, and this script never restores
+        // it.
+        Screen.sleepTimeout = (-1);
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void Main()
+    {
+    }
+}
