@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
-public partial class colliders
+public partial class colliders : MonoBehaviour
 {
     public AudioClip diconnectbodysounds;
 
