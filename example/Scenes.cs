@@ -13,7 +13,7 @@ public static class Scenes
         return g.GetComponent<T>() ?? g.AddComponent<T>();
     }
 
-    public static GameObject Off(string name)
+    static GameObject Off(string name)
     {
         var g = new GameObject(name);
         g.SetActive(false);

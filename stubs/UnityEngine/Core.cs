@@ -18,19 +18,17 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            var g = new GameObject(original.name + "(Clone)") { tag = original.tag };
+            var g = new GameObject(original.name + "(Clone)");
             g.transform.position = position;
             g.transform.rotation = rotation;
             return g;
         }
 
-        public static void DestroyImmediate(Object o)
+        public static void DestroyImmediate(GameObject g)
         {
-            o.dead = true;
-            if (o is Component c) c.gameObject.comps.Remove(c);
-            if (o is not GameObject g) return;
+            g.dead = true;
             GameObject.scene.Remove(g);
-            foreach (var k in g.comps) k.dead = true;
+            foreach (var c in g.comps) c.dead = true;
         }
     }
 
