@@ -55,12 +55,13 @@ public class Jobs
         (car.isControll, car.maxTorque, car.decellarationSpeed) = (true, 500, 10);
         (car.wheelRL.radius, car.wheelRL.brakeTorque, car.wheelRR.brakeTorque) = (0.4f, 7, 7);
         var wheels = new[] { car.wheelFL, car.wheelFR, car.wheelRL, car.wheelRR };
-        Engine.Frame(0.02f);
-        Assert.All(wheels, w => Assert.Equal(500, w.motorTorque));
-        Assert.Equal((0f, 0f), (car.wheelRL.brakeTorque, car.wheelRR.brakeTorque));
         car.wheelRL.rpm = 500;
         Engine.Frame(0.02f);
         Assert.Equal(72, car.currentSpeed);
+        Assert.All(wheels, w => Assert.Equal(500, w.motorTorque));
+        Assert.Equal((0f, 0f), (car.wheelRL.brakeTorque, car.wheelRR.brakeTorque));
+        car.wheelRL.rpm = 1250;
+        Engine.Frame(0.02f);
         Assert.Equal((0f, 0f, 10f, 10f), (car.wheelRL.motorTorque, car.wheelRR.motorTorque, car.wheelRL.brakeTorque, car.wheelRR.brakeTorque));
         (car.inSector, car.wheelRL.rpm, car.wheelRL.brakeTorque) = (true, 0, 99);
         Engine.Frame(0.02f);
@@ -121,10 +122,10 @@ public class Jobs
         p.rayColor = new Color(1, 0, 0, 1);
         p.gameObject.SendMessage("OnDrawGizmos");
         var length = p.path.length;
-        Assert.Equal(new[] { (V(0, 0, 0), V(10, 0, 10)), (V(10, 0, 10), V(0, 0, 50)), (V(0, 0, 50), V(-10, 0, 80)) }, Gizmos.lines.Select(l => (l.from, l.to)));
+        Assert.Equal(new[] { (V(0, 0, 0), V(10, 0, 10)), (V(10, 0, 10), V(0, 0, 50)), (V(0, 0, 50), V(-10, 0, 80)), (V(-10, 0, 80), V(0, 0, 0)) }, Gizmos.lines.Select(l => (l.from, l.to)));
         Assert.All(Gizmos.lines, l => Assert.Equal(p.rayColor, l.color));
         p.gameObject.SendMessage("OnDrawGizmos");
-        Assert.Equal((length, 6), (p.path.length, Gizmos.lines.Count));
+        Assert.Equal((length, 8), (p.path.length, Gizmos.lines.Count));
     }
 
     [Fact]
@@ -248,20 +249,21 @@ public class Jobs
         Assert.Equal(0, Application.loadedLevel);
     }
 
-    [Theory, InlineData(1), InlineData(2)]
-    public void ParkingCompletesTheLevel(int scene)
+    [Theory, InlineData(1, 0, 1), InlineData(2, 0, 2), InlineData(1, 2, 2)]
+    public void ParkingCompletesTheLevel(int scene, int saved, int want)
     {
+        PlayerPrefs.SetInt("level1", saved);
         var gm = Hud();
         var truck = Add<TruckCollider>();
         (truck.gm, truck.Parking) = (gm, new GameObject("Parking"));
         truck.Parking.transform.position = V(0, 0, 20);
         Application.LoadLevel(scene);
         Engine.Frame(0.02f);
-        Assert.Equal((false, false, 0), (gm.levelComplete.activeSelf, gm.levelfinished, PlayerPrefs.GetInt("level1")));
+        Assert.Equal((false, false, saved), (gm.levelComplete.activeSelf, gm.levelfinished, PlayerPrefs.GetInt("level1")));
         truck.transform.position = V(0, 0, 12);
         Engine.Frame(0.02f);
         Engine.Frame(0.02f);
-        Assert.Equal(("Finished", true, true, false, scene, 1), (gm.text.text, gm.levelComplete.activeSelf, gm.levelfinished, (bool)truck.Parking, PlayerPrefs.GetInt("level1"), gm.ads.interstitials));
+        Assert.Equal(("Finished", true, true, false, want, 1), (gm.text.text, gm.levelComplete.activeSelf, gm.levelfinished, (bool)truck.Parking, PlayerPrefs.GetInt("level1"), gm.ads.interstitials));
     }
 
     [Fact]

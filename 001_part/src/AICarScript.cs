@@ -17,7 +17,7 @@ public class AICarScript : MonoBehaviour
     public float distFromPath = 200f;
     public float maxTorque = 50000f;
     public float currentSpeed;
-    private float topSpeed = 0.1f;
+    private float topSpeed = 150f;
     public float decellarationSpeed = 10f;
     public Renderer breakingMesh;
     public Material idleBreakLight;

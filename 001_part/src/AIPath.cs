@@ -26,7 +26,7 @@ public class AIPath : MonoBehaviour
             }
         }
         // A line is drawn from each point to the previous one, starting at i = 1.
-        for (int i = 0; i < path.length - 1; i++)
+        for (int i = 0; i < path.length; i++)
         {
             Transform currentPoint = path[i] as Transform;
             Vector3 worldPos = currentPoint.position;

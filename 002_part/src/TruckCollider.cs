@@ -16,14 +16,16 @@ public class TruckCollider : MonoBehaviour {
 
     void Update()
     {
+        if (!Parking)
+            return;
        parkingdist = Vector3.Distance(transform.position, Parking.transform.position);
         // Being within 9 units of the parking spot counts as parked.
         if (parkingdist < 9f)
         {
             gm.LevelComplete("Finished");
             DestroyImmediate(Parking.gameObject);
-            // Scene 1 saves 1 and scene 2 saves 2, both under the key "level1".
-            if (Application.loadedLevel == 1)
+            // Scene 1 saves 1 unless 2 is already saved, and scene 2 saves 2, both under the key "level1".
+            if (Application.loadedLevel == 1 && PlayerPrefs.GetInt("level1") < 1)
             {
              
                 PlayerPrefs.SetInt("level1", 1);
