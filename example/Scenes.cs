@@ -61,7 +61,7 @@ public static class Scenes
             Add<AIWheelCoillider>("WheelMesh" + i).myWheelCollider = wheels[i];
         }
         (car.wheelFL, car.wheelFR, car.wheelRL, car.wheelRR) = (wheels[0], wheels[1], wheels[2], wheels[3]);
-        car.gearRatio = new[] { 20, 40, 60, 100 };
+        car.gearRatio = new[] { 20, 40, 60, 100, 200 };
         return car;
     }
 
