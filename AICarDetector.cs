@@ -30,7 +30,7 @@ public class AICarDetector : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().tag == "Car")
+        if (other.tag == "Car")
         {
         }
     }

@@ -30,7 +30,7 @@ public class AICarScript : MonoBehaviour
     public virtual void Start()
     {
         // The custom center of mass is set before any physics step runs.
-        GetComponent<UnityEngine.Rigidbody>().centerOfMass = centerOfMass;
+        GetComponent<Rigidbody>().centerOfMass = centerOfMass;
         GetPath();
     }
 
@@ -89,7 +89,7 @@ public class AICarScript : MonoBehaviour
     public virtual void GetSteer()
     {
         Transform currentPoint = path[currentPathObj] as Transform;
-        Vector3 relativePoint = transform.InverseTransformPoint(new Vector3(currentPoint.position.x, currentPoint.position.y, currentPoint.position.z));
+        Vector3 relativePoint = transform.InverseTransformPoint(currentPoint.position);
         // x/magnitude lies in [-1,1], which bounds the steer to ±maxSteer. A point 10 right and 10
         // ahead gives 15 × 0.707 ≈ 10.6.
         float newSteer = maxSteer * (relativePoint.x / relativePoint.magnitude);

@@ -20,7 +20,7 @@ public class AIPath : MonoBehaviour
         }
         foreach (Transform go in componentsInChildren)
         {
-            if ((go) == (transform))
+            if (go == transform)
             {
                 path.Add(go);
             }

@@ -11,11 +11,10 @@ public class WheelAlignment_Script : MonoBehaviour
     public virtual void Update()
     {
         RaycastHit _WheelHit;
-        _WheelHit = new RaycastHit();
         // The collider's local center is turned into a world point, so the ray starts at the wheel
         // centre.
         Vector3 _WheelPos = CorrespondingCollider.transform.TransformPoint(CorrespondingCollider.center);
-        if (Physics.Raycast(_WheelPos, -(CorrespondingCollider.transform.up), out _WheelHit, CorrespondingCollider.suspensionDistance + CorrespondingCollider.radius))
+        if (Physics.Raycast(_WheelPos, -CorrespondingCollider.transform.up, out _WheelHit, CorrespondingCollider.suspensionDistance + CorrespondingCollider.radius))
             transform.position = _WheelHit.point + CorrespondingCollider.transform.up * CorrespondingCollider.radius;
         else
             transform.position = _WheelPos - CorrespondingCollider.transform.up * CorrespondingCollider.suspensionDistance;
@@ -23,7 +22,6 @@ public class WheelAlignment_Script : MonoBehaviour
         // rpm × 6 is degrees per second (rpm × 360 / 60). The angle accumulates without bound.
         RotationValue = RotationValue + CorrespondingCollider.rpm * 6 * Time.deltaTime;
         WheelHit _CorrespondingGroundHit;
-        _CorrespondingGroundHit = new WheelHit();
         CorrespondingCollider.GetGroundHit(out _CorrespondingGroundHit);
         // One SlipPrefab instance is spawned every frame while the sideways slip magnitude exceeds
         // 2.

@@ -10,7 +10,7 @@ public class trailerscript : MonoBehaviour
 
     public virtual void Start()
     {
-        myJoint = (ConfigurableJoint)GetComponent("ConfigurableJoint");
+        myJoint = GetComponent<ConfigurableJoint>();
         // -1 is SleepTimeout.NeverSleep. This setting is global, and this script never restores
         // it.
         Screen.sleepTimeout = (-1);

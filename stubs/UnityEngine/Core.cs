@@ -72,7 +72,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public Component GetComponent(string type) => gameObject.comps.FirstOrDefault(c => c.GetType().Name == type);
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
     }
 
