@@ -20,8 +20,7 @@ void Start () {
 		// Time.timeScale is global and survives scene loads, so a level loaded after pause or game
 		// over must unfreeze it.
 		Time.timeScale = 1;
-		// -1 keeps the screen from sleeping during play.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
  void Update()
     {

@@ -25,8 +25,7 @@ public class MainMenu:MonoBehaviour
 
 	void Start ()
 	{
-		// -1 keeps the screen from sleeping.
-		Screen.sleepTimeout=-1;
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		// A missing key reads as 0, leaving every level locked; 1 unlocks the first entry and 2
 		// the first two.
 		store = PlayerPrefs.GetInt("level1");

@@ -11,9 +11,8 @@ public class trailerscript : MonoBehaviour
     public virtual void Start()
     {
         myJoint = GetComponent<ConfigurableJoint>();
-        // -1 is SleepTimeout.NeverSleep. This setting is global, and this script never restores
-        // it.
-        Screen.sleepTimeout = (-1);
+        // This setting is global, and this script never restores it.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     public virtual void Update()

@@ -143,6 +143,11 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     public static class PlayerPrefs
     {
         internal static Dictionary<string, int> ints = new Dictionary<string, int>();
