@@ -58,18 +58,18 @@ public class AICarScript : MonoBehaviour
             if (!(gearRatio[newGear] <= currentSpeed))
                 break;
         }
-        float MinGearSpeed = 0;
-        float MAxGearSpeed = 0;
+        float minGearSpeed = 0;
+        float maxGearSpeed = 0;
         if (newGear == 0)
         {
-            MinGearSpeed = 0;
+            minGearSpeed = 0;
         }
         else
         {
-            MinGearSpeed = gearRatio[newGear - 1];
+            minGearSpeed = gearRatio[newGear - 1];
         }
-        MAxGearSpeed = gearRatio[newGear];
-        float pitch = (currentSpeed - MinGearSpeed) / (MAxGearSpeed - MinGearSpeed) + 1;
+        maxGearSpeed = gearRatio[newGear];
+        float pitch = (currentSpeed - minGearSpeed) / (maxGearSpeed - minGearSpeed) + 1;
         GetComponent<AudioSource>().pitch = pitch;
     }
 
