@@ -26,7 +26,7 @@ public class AIBrakeSector : MonoBehaviour
             float carSpeed = ((AICarScript)other.transform.root.GetComponent(typeof(AICarScript))).currentSpeed;
             // Below minCarSpeed the brakes are released and inSector is cleared, so Move takes
             // over again. isBreaking stays true while the car is inside either way.
-            if (!(carSpeed < minCarSpeed))
+            if (carSpeed >= minCarSpeed)
             {
                 ((AICarScript)other.transform.root.GetComponent(typeof(AICarScript))).inSector = true;
                 ((AICarScript)other.transform.root.GetComponent(typeof(AICarScript))).wheelRR.brakeTorque = maxBreakTorque;

@@ -55,7 +55,7 @@ public class AICarScript : MonoBehaviour
         int newGear = 0;
         for (; newGear < gearRatio.Length; newGear++)
         {
-            if (!(gearRatio[newGear] <= currentSpeed))
+            if (gearRatio[newGear] > currentSpeed)
                 break;
         }
         float minGearSpeed = 0;
@@ -97,7 +97,7 @@ public class AICarScript : MonoBehaviour
         wheelFR.steerAngle = newSteer;
         // The car heads for the next waypoint once it is within distFromPath, and wraps to 0 after
         // the last one.
-        if (!(relativePoint.magnitude > distFromPath))
+        if (relativePoint.magnitude <= distFromPath)
             currentPathObj++;
         if (currentPathObj >= path.length)
             currentPathObj = 0;
@@ -110,7 +110,7 @@ public class AICarScript : MonoBehaviour
         currentSpeed = Mathf.Round(currentSpeed);
         // While inSector is set, both branches are skipped, so the brake torque from AIBrakeSector
         // is not overwritten.
-        if (!(currentSpeed > topSpeed) && !inSector)
+        if (currentSpeed <= topSpeed && !inSector)
         {
             wheelRL.motorTorque = maxTorque;
             wheelRR.motorTorque = maxTorque;

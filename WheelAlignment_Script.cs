@@ -25,7 +25,7 @@ public class WheelAlignment_Script : MonoBehaviour
         CorrespondingCollider.GetGroundHit(out _CorrespondingGroundHit);
         // One SlipPrefab instance is spawned every frame while the sideways slip magnitude exceeds
         // 2.
-        if (!(Mathf.Abs(_CorrespondingGroundHit.sidewaysSlip) <= 2f))
+        if (Mathf.Abs(_CorrespondingGroundHit.sidewaysSlip) > 2f)
         {
             if (SlipPrefab)
                 UnityEngine.Object.Instantiate(SlipPrefab, _CorrespondingGroundHit.point, Quaternion.identity);
