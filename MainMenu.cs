@@ -1,7 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.SocialPlatforms;
-using System.Xml.Serialization;
 
 public class MainMenu:MonoBehaviour
 {

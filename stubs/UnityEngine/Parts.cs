@@ -189,5 +189,3 @@ namespace UnityEngine.UI
         public string text;
     }
 }
-
-namespace UnityEngine.SocialPlatforms { }
