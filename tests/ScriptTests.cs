@@ -6,9 +6,9 @@ using static Scenes;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class Jobs
+public class ScriptTests
 {
-    public Jobs() => Engine.Reset();
+    public ScriptTests() => Engine.Reset();
 
     static Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
 
