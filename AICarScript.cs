@@ -30,7 +30,7 @@ public class AICarScript : MonoBehaviour
     public virtual void Start()
     {
         // The custom center of mass is set before any physics step runs.
-        GetComponent<Rigidbody>().centerOfMass = centerOfMass;
+        GetComponent<UnityEngine.Rigidbody>().centerOfMass = centerOfMass;
         GetPath();
     }
 

@@ -1,4 +1,7 @@
 using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SocialPlatforms;
+using System.Xml.Serialization;
 
 public class MainMenu:MonoBehaviour
 {

@@ -189,3 +189,5 @@ namespace UnityEngine.UI
         public string text;
     }
 }
+
+namespace UnityEngine.SocialPlatforms { }
